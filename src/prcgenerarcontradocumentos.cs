@@ -134,7 +134,7 @@ namespace GeneXus.Programs
             // document.
             AV15FacturaElectronica.gxTpr_Fefechaalta = Gx_date;
             GXt_int1 = 0;
-            new prcdamenextfecabid(context ).execute( A1EmpresaId, A2FEFechaAlta, A310FEFacturaEsExterna, out  GXt_int1) ;
+            new prcdamenextfecabid(context ).execute( AV13EmpresaId, Gx_date, A310FEFacturaEsExterna, out  GXt_int1) ;
             AV15FacturaElectronica.gxTpr_Fecabid = GXt_int1;
             // The signed XML is cleared so the new document does not carry the original's
             // signature.
