@@ -1,6 +1,5 @@
-// Stand-in for the runtime that the GeneXus.* namespaces name, which no package registry serves:
-// only the members that this project's files call, written from those calls. SQLite, through
-// Microsoft.Data.Sqlite, stands in for SQL Server: a statement runs as written, but that
+// Stand-in for the runtime of the GeneXus.* namespaces, which no registry serves: the members that
+// this project calls. SQLite stands in for SQL Server: a statement runs as written, but that
 // " WITH (NOLOCK)" is dropped and "SELECT TOP n ..." becomes "SELECT ... LIMIT n".
 using System;
 using System.Collections;
@@ -31,9 +30,7 @@ namespace GeneXus.Application
       void CloseConnections( );
    }
 
-   /// <summary>
-   /// Holds the datastore Default and the messages of the procedures that run on this context.
-   /// </summary>
+   // Holds the datastore Default and the messages of the procedures that run on this context.
    public class GxContext : IGxContext
    {
       internal GxDataStore dsDefault;
@@ -53,14 +50,9 @@ namespace GeneXus.Application
 
 namespace GeneXus.Data
 {
-   public interface IGxDataStore
-   {
-      SmartCacheProvider SmartCacheProvider { get; }
-   }
+   public interface IGxDataStore { SmartCacheProvider SmartCacheProvider { get; } }
 
-   /// <summary>
-   /// One connection, opened at the first statement; a statement with no open transaction begins one.
-   /// </summary>
+   // One connection, opened at the first statement; a statement with no open transaction begins one.
    public class GxDataStore : IGxDataStore
    {
       internal string connectionString;
@@ -71,10 +63,7 @@ namespace GeneXus.Data
       internal SqliteCommand Command( string stmt )
       {
          if ( connection == null )
-         {
-            connection = new SqliteConnection(connectionString);
-            connection.Open();
-         }
+            (connection = new SqliteConnection(connectionString)).Open();
          transaction ??= connection.BeginTransaction();
          stmt = Regex.Replace(stmt.Replace(" WITH (NOLOCK)", ""), @"^SELECT TOP (\d+) (.*)$", "SELECT $2 LIMIT $1", RegexOptions.Singleline);
          return new SqliteCommand(stmt, connection, transaction);
@@ -82,30 +71,23 @@ namespace GeneXus.Data
 
       internal void End( bool commit )
       {
-         if ( commit )
-            transaction?.Commit();
-         else
-            transaction?.Rollback();
+         if ( commit ) transaction?.Commit(); else transaction?.Rollback();
          transaction = null;
       }
 
       // What is not committed is rolled back.
       internal void Close( )
       {
-         transaction?.Dispose();
-         transaction = null;
          connection?.Dispose();
          connection = null;
+         transaction = null;
       }
    }
 
    public class SmartCacheProvider
    {
       private readonly Dictionary<string, DateTime> updated = new Dictionary<string, DateTime>();
-      public void SetUpdated( string table )
-      {
-         lock ( updated ) updated[table] = DateTime.Now;
-      }
+      public void SetUpdated( string table ) => updated[table] = DateTime.Now;
    }
 
    [Flags]
@@ -128,23 +110,14 @@ namespace GeneXus.Data.NTier.ADO
       internal Object[] parms;
 
       // The arguments that are not kept take no part in this stand-in.
-      public CursorDef( string name, string stmt, bool b1, GxErrorMask mask, bool b2, IDataStoreHelper helper, Object[] parms, int rows, GxCacheFrequency cache, bool b3, bool b4 ) : this(name, stmt, mask, parms)
-      {
-      }
-
-      public CursorDef( string name, string stmt, GxErrorMask mask, Object[] parms )
-      {
-         this.stmt = stmt;
-         this.parms = parms;
-      }
+      public CursorDef( string name, string stmt, bool b1, GxErrorMask mask, bool b2, IDataStoreHelper helper, Object[] parms, int rows, GxCacheFrequency cache, bool b3, bool b4 ) : this(name, stmt, mask, parms) { }
+      public CursorDef( string name, string stmt, GxErrorMask mask, Object[] parms ) { this.stmt = stmt; this.parms = parms; }
    }
 }
 
 namespace GeneXus.Data.NTier
 {
-   public interface ICursor
-   {
-   }
+   public interface ICursor { }
 
    public interface IFieldGetter
    {
@@ -178,14 +151,10 @@ namespace GeneXus.Data.NTier
       void close( int cursor );
    }
 
-   public class DataStoreHelperBase
-   {
-   }
+   public class DataStoreHelperBase { }
 
-   /// <summary>
-   /// A statement: it binds its parameters (IFieldSetter) and gives the columns of the row read
-   /// (IFieldGetter, columns counted from 1; NULL gives the empty value).
-   /// </summary>
+   // A statement: it binds its parameters, and gives the columns of the row read (from 1; NULL
+   // gives the empty value).
    public class Cursor : ICursor, IFieldGetter, IFieldSetter
    {
       internal CursorDef def;
@@ -193,10 +162,7 @@ namespace GeneXus.Data.NTier
       internal SqliteDataReader reader;
       internal int status;
 
-      public Cursor( CursorDef def )
-      {
-         this.def = def;
-      }
+      public Cursor( CursorDef def ) { this.def = def; }
 
       // Parameter i takes the name of the cursor's i-th parameter definition.
       public void SetParameter( int i, Object value ) => command.Parameters.AddWithValue((string)((Object[])def.parms[i - 1])[0], value);
@@ -211,24 +177,11 @@ namespace GeneXus.Data.NTier
       private T get<T>( int i ) => wasNull(i) ? default : reader.GetFieldValue<T>(i - 1);
    }
 
-   public class ForEachCursor : Cursor
-   {
-      public ForEachCursor( CursorDef def ) : base(def)
-      {
-      }
-   }
+   public class ForEachCursor : Cursor { public ForEachCursor( CursorDef def ) : base(def) { } }
+   public class UpdateCursor : Cursor { public UpdateCursor( CursorDef def ) : base(def) { } }
 
-   public class UpdateCursor : Cursor
-   {
-      public UpdateCursor( CursorDef def ) : base(def)
-      {
-      }
-   }
-
-   /// <summary>
-   /// Runs the cursors of a helper on the context's datastore Default. Status: 0 a row was read or
-   /// the statement ran, 101 no (more) rows, 1 an insert found its key taken.
-   /// </summary>
+   // Runs a helper's cursors on the datastore Default. Status: 0 a row was read or the statement
+   // ran, 101 no (more) rows, 1 an insert found its key taken.
    public class DataStoreProvider : IDataStoreProvider
    {
       private readonly GxDataStore ds;
@@ -251,25 +204,21 @@ namespace GeneXus.Data.NTier
          helper.setParameters(cursor, c, parms);
          try
          {
+            c.status = 0;
             if ( c is ForEachCursor )
             {
                c.reader = c.command.ExecuteReader();
                readNext(cursor);
             }
             else
-            {
                c.command.ExecuteNonQuery();
-               c.status = 0;
-            }
          }
-         catch ( SqliteException e ) when ( e.SqliteExtendedErrorCode == 1555 )
+         catch ( SqliteException e ) when ( e.SqliteExtendedErrorCode == 1555 ) // SQLITE_CONSTRAINT_PRIMARYKEY
          {
-            // SQLITE_CONSTRAINT_PRIMARYKEY
             c.status = 1;
          }
       }
 
-      // Reads the next row into the cursor's buffers.
       public void readNext( int cursor )
       {
          Cursor c = cursors[cursor];
@@ -283,7 +232,6 @@ namespace GeneXus.Data.NTier
       public void close( int cursor )
       {
          cursors[cursor].reader?.Dispose();
-         cursors[cursor].reader = null;
          cursors[cursor].command?.Dispose();
       }
    }
@@ -297,28 +245,19 @@ namespace GeneXus.Procedure
       protected bool IsMain;
       protected msglist GX_msglist => context.GX_msglist;
 
-      public virtual void initialize( )
-      {
-      }
-
+      public virtual void initialize( ) { }
       // The caller's process goes on: there is nothing to end here.
-      protected void exitApplication( )
-      {
-      }
+      protected void exitApplication( ) { }
    }
 }
 
 namespace GeneXus.Web
 {
-   public class SdtMessages_Message
-   {
-      public string gxTpr_Description { get; set; }
-   }
+   public class SdtMessages_Message { public string gxTpr_Description { get; set; } }
 
    public class msglist : List<SdtMessages_Message>
    {
       public void addItem( string text ) => Add(new SdtMessages_Message { gxTpr_Description = text });
-
       // Counts from 1.
       public SdtMessages_Message Item( int i ) => this[i - 1];
    }
@@ -334,15 +273,8 @@ namespace GeneXus.Utils
       public static string StringReplace( string s, string from, string to ) => s.Replace(from, to);
    }
 
-   public static class DateTimeUtil
-   {
-      public static DateTime Today( IGxContext context ) => DateTime.Today;
-   }
-
-   public static class GXUtil
-   {
-      public static void SaveToEventLog( string source, Exception e ) => Console.Error.WriteLine(source + ": " + e);
-   }
+   public static class DateTimeUtil { public static DateTime Today( IGxContext context ) => DateTime.Today; }
+   public static class GXUtil { public static void SaveToEventLog( string source, Exception e ) => Console.Error.WriteLine(source + ": " + e); }
 
    public class GXBCLevelCollection<T> : List<T>
    {
@@ -350,15 +282,11 @@ namespace GeneXus.Utils
       public void Add( T item, int index ) => Insert(index == 0 ? Count : index - 1, item);
    }
 
-   /// <summary>
-   /// Base of the SDTs. Their state is their fields gxTv_[class]_[name]: values, _N null
-   /// indicators, Mode and level collections.
-   /// </summary>
+   // Base of the SDTs, whose state is their fields gxTv_[class]_[name]: values, _N null
+   // indicators, Mode and level collections.
    public class GxUserType
    {
       protected IGxContext context;
-
-      private IEnumerable<FieldInfo> Fields( ) => GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.Name.StartsWith(Prefix));
       private string Prefix => "gxTv_" + GetType().Name + "_";
 
       // Without includeState, Mode and the _N fields are left out.
@@ -367,20 +295,11 @@ namespace GeneXus.Utils
          return (includeHeader ? "<?xml version=\"1.0\" encoding=\"utf-8\"?>" : "") + ToXElement(includeState, XNamespace.Get(ns) + name).ToString(SaveOptions.DisableFormatting);
       }
 
-      private XElement ToXElement( bool includeState, XName name )
-      {
-         XElement e = new XElement(name);
-         foreach ( FieldInfo f in Fields() )
-         {
-            string n = f.Name.Substring(Prefix.Length);
-            if ( includeState || !(n == "Mode" || n.EndsWith("_N")) )
-            {
-               Object v = f.GetValue(this);
-               e.Add(v is IList items ? new XElement(name.Namespace + n, items.Cast<GxUserType>().Select(i => i.ToXElement(includeState, name.Namespace + i.GetType().Name))) : new XElement(name.Namespace + n, v));
-            }
-         }
-         return e;
-      }
+      private XElement ToXElement( bool includeState, XName name ) => new XElement(name,
+         from f in GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+         let n = f.Name.Replace(Prefix, "")
+         where f.Name.StartsWith(Prefix) && (includeState || !(n == "Mode" || n.EndsWith("_N")))
+         select new XElement(name.Namespace + n, f.GetValue(this) is IList items ? items.Cast<GxUserType>().Select(i => i.ToXElement(includeState, name.Namespace + i.GetType().Name)) : f.GetValue(this)));
 
       // Level items are made anew with this SDT's context.
       public void FromXml( string xml, string ns ) => FromXElement(XElement.Parse(xml));
@@ -390,7 +309,7 @@ namespace GeneXus.Utils
          foreach ( XElement c in e.Elements() )
          {
             FieldInfo f = GetType().GetField(Prefix + c.Name.LocalName, BindingFlags.Instance | BindingFlags.NonPublic);
-            if ( f?.GetValue(this) is IList items )
+            if ( f.GetValue(this) is IList items )
             {
                items.Clear();
                foreach ( XElement ie in c.Elements() )
@@ -401,7 +320,7 @@ namespace GeneXus.Utils
                }
             }
             else
-               f?.SetValue(this, Convert.ChangeType(c.Value, f.FieldType, CultureInfo.InvariantCulture));
+               f.SetValue(this, Convert.ChangeType(c.Value, f.FieldType, CultureInfo.InvariantCulture));
          }
       }
    }
