@@ -54,9 +54,10 @@ namespace GeneXus.Programs
             messages.addItem("FacturaElectronica already exists");
             return;
          }
+         Object[] key = Values(sdt, FEFactura.Take(3));
          foreach ( SdtFacturaElectronica_Referencia line in sdt.gxTpr_Referencia )
          {
-            pr_default.execute(3, Values(sdt, FEFactura.Take(3)).Concat(Values(line, FEReferencia)).ToArray());
+            pr_default.execute(3, key.Concat(Values(line, FEReferencia)).ToArray());
             pr_default.close(3);
             if ( pr_default.getStatus(3) == 1 )
             {
