@@ -7,7 +7,7 @@ CREATE TABLE [FEFactura] (
 [FEIDDocNro] int,
 [FEIDDocOriginalTipoCFE] smallint,
 [FEIDDocOriginalSerie] nvarchar(2),
-[FEIDDocOriginalNro] smallint,
+[FEIDDocOriginalNro] int,
 [FEIDDocFchEmis] datetime,
 [FECabEstadoFactura] nvarchar(2),
 [FEXmlFirmadoSinSobre] ntext,

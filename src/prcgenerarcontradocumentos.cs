@@ -149,7 +149,7 @@ namespace GeneXus.Programs
             GX_msglist.addItem("&FEIDDocTipoCFE: "+StringUtil.Str( (decimal)(AV25FEIDDocTipoCFE), 3, 0)+"&FEIDDOcSerie: "+AV26FEIDDOcSerie+"&FEIdDocNro: "+StringUtil.Str( (decimal)(AV27FEIdDocNro), 7, 0));
             AV15FacturaElectronica.gxTpr_Feiddocoriginaltipocfe = AV25FEIDDocTipoCFE;
             AV15FacturaElectronica.gxTpr_Feiddocoriginalserie = AV26FEIDDOcSerie;
-            AV15FacturaElectronica.gxTpr_Feiddocoriginalnro = (short)(AV27FEIdDocNro);
+            AV15FacturaElectronica.gxTpr_Feiddocoriginalnro = AV27FEIdDocNro;
             AV15FacturaElectronica.gxTv_SdtFacturaElectronica_Feiddocserie_SetNull();
             AV15FacturaElectronica.gxTv_SdtFacturaElectronica_Feiddocnro_SetNull();
             AV15FacturaElectronica.gxTpr_Fecabaptaresumen = 0;
@@ -161,11 +161,11 @@ namespace GeneXus.Programs
                AV15FacturaElectronica.gxTpr_Feiddocfchemis = AV29FEIDDocFchEmis;
             }
             AV15FacturaElectronica.gxTv_SdtFacturaElectronica_Fecabfecharesumen_SetNull();
-            // The document was loaded, so it is in update mode. Serializing it, replacing every
+            // The document was loaded, so it is in update mode. Serializing it, replacing its Mode
             // "UPD" with "INS" and reading it back makes Save insert a new document instead of
             // overwriting the loaded one.
             AV21FEXml = AV15FacturaElectronica.ToXml(false, true, "FacturaElectronica", "cfe.einvoice.example");
-            AV22FEUPDXml = StringUtil.StringReplace( AV21FEXml, "UPD", "INS");
+            AV22FEUPDXml = StringUtil.StringReplace( AV21FEXml, "<Mode>UPD</Mode>", "<Mode>INS</Mode>");
             AV15FacturaElectronica.FromXml(AV22FEUPDXml, "");
             // This runs after FromXml so the prefix is not lost. For example, "A7" becomes
             // "CD-A7"; an empty or blank id stays as it is.

@@ -25,7 +25,7 @@ namespace GeneXus.Programs
       public int gxTpr_Feiddocnro => gxTv_SdtFacturaElectronica_Feiddocnro;
       public short gxTpr_Feiddocoriginaltipocfe { get => gxTv_SdtFacturaElectronica_Feiddocoriginaltipocfe; set => gxTv_SdtFacturaElectronica_Feiddocoriginaltipocfe = value; }
       public string gxTpr_Feiddocoriginalserie { get => gxTv_SdtFacturaElectronica_Feiddocoriginalserie; set => gxTv_SdtFacturaElectronica_Feiddocoriginalserie = value; }
-      public short gxTpr_Feiddocoriginalnro { get => gxTv_SdtFacturaElectronica_Feiddocoriginalnro; set => gxTv_SdtFacturaElectronica_Feiddocoriginalnro = value; }
+      public int gxTpr_Feiddocoriginalnro { get => gxTv_SdtFacturaElectronica_Feiddocoriginalnro; set => gxTv_SdtFacturaElectronica_Feiddocoriginalnro = value; }
       public DateTime gxTpr_Feiddocfchemis { get => gxTv_SdtFacturaElectronica_Feiddocfchemis; set => gxTv_SdtFacturaElectronica_Feiddocfchemis = value; }
       public string gxTpr_Fecabestadofactura { get => gxTv_SdtFacturaElectronica_Fecabestadofactura; set => gxTv_SdtFacturaElectronica_Fecabestadofactura = value; }
       public short gxTpr_Fecabaptaresumen { get => gxTv_SdtFacturaElectronica_Fecabaptaresumen; set => gxTv_SdtFacturaElectronica_Fecabaptaresumen = value; }
@@ -49,7 +49,7 @@ namespace GeneXus.Programs
       private short gxTv_SdtFacturaElectronica_Feiddocnro_N ;
       private short gxTv_SdtFacturaElectronica_Feiddocoriginaltipocfe ;
       private string gxTv_SdtFacturaElectronica_Feiddocoriginalserie ;
-      private short gxTv_SdtFacturaElectronica_Feiddocoriginalnro ;
+      private int gxTv_SdtFacturaElectronica_Feiddocoriginalnro ;
       private DateTime gxTv_SdtFacturaElectronica_Feiddocfchemis ;
       private string gxTv_SdtFacturaElectronica_Fecabestadofactura ;
       private string gxTv_SdtFacturaElectronica_Fexmlfirmadosinsobre ;

@@ -45,13 +45,13 @@ public class PrcGenerarContraDocumentosTests
    [Fact]
    public void ExecuteSavesTheContraDocumentAndFlagsTheOriginal( )
    {
-      Sql("INSERT INTO FEFactura VALUES (1, '2020-01-01 00:00:00', 3, 111, 'A', 1234, NULL, NULL, NULL, '2020-01-01 00:00:00', 'AC', 'x', 'y', 1, '2020-01-02 00:00:00', 1, 'A7', 0), (1, @today, 4, 0, '', 0, 0, '', 0, NULL, '', '', '', 0, NULL, 0, '', 0);"
+      Sql("INSERT INTO FEFactura VALUES (1, '2020-01-01 00:00:00', 3, 111, 'A', 40000, NULL, NULL, NULL, '2020-01-01 00:00:00', 'AC', 'x', 'y', 1, '2020-01-02 00:00:00', 1, 'A7', 0), (1, @today, 4, 0, '', 0, 0, '', 0, NULL, '', '', '', 0, NULL, 0, '', 0);"
          + "INSERT INTO FEReferencia VALUES (1, '2020-01-01 00:00:00', 3, 1, 0, 101, 'B', 55, 'r1', '2019-12-31 00:00:00'), (1, '2020-01-01 00:00:00', 3, 2, 0, NULL, NULL, NULL, 'r2', NULL);");
-      Execute("Anula", alta.AddDays(4));
-      Assert.Equal($"1|{today}|5|112|-|-|111|A|1234|2020-01-05 00:00:00|PF|-|-|0|-|0|CD-A7|-;", Sql("SELECT * FROM FEFactura WHERE FECabId = 5"));
-      Assert.Equal($"1|{today}|5|1|0|101|B|55|r1|2019-12-31 00:00:00;1|{today}|5|2|0|-|-|-|r2|-;1|{today}|5|3|1|-|-|-|Anula|-;", Sql("SELECT * FROM FEReferencia WHERE FECabId = 5"));
+      Execute("UPDATE", alta.AddDays(4));
+      Assert.Equal($"1|{today}|5|112|-|-|111|A|40000|2020-01-05 00:00:00|PF|-|-|0|-|0|CD-A7|-;", Sql("SELECT * FROM FEFactura WHERE FECabId = 5"));
+      Assert.Equal($"1|{today}|5|1|0|101|B|55|r1|2019-12-31 00:00:00;1|{today}|5|2|0|-|-|-|r2|-;1|{today}|5|3|1|-|-|-|UPDATE|-;", Sql("SELECT * FROM FEReferencia WHERE FECabId = 5"));
       Assert.Equal("1;", Sql("SELECT FECompSolucionado FROM FEFactura WHERE FECabId = 3"));
-      Assert.Equal(new[] {"&FEIDDocTipoCFE: 111&FEIDDOcSerie: A&FEIdDocNro:    1234"}, Messages);
+      Assert.Equal(new[] {"&FEIDDocTipoCFE: 111&FEIDDOcSerie: A&FEIdDocNro:   40000"}, Messages);
    }
 
    [Fact]
