@@ -146,14 +146,14 @@ namespace GeneXus.Programs
             AV25FEIDDocTipoCFE = AV15FacturaElectronica.gxTpr_Feiddoctipocfe;
             AV26FEIDDOcSerie = AV15FacturaElectronica.gxTpr_Feiddocserie;
             AV27FEIdDocNro = AV15FacturaElectronica.gxTpr_Feiddocnro;
-            GX_msglist.addItem("&FEIDDocTipoCFE: "+StringUtil.Str( (decimal)(AV25FEIDDocTipoCFE), 3, 0)+"&FEIDDOcSerie: "+AV26FEIDDOcSerie+"&FEIdDocNro: "+StringUtil.Str( (decimal)(AV27FEIdDocNro), 7, 0));
+            GX_msglist.addItem("&FEIDDocTipoCFE: "+StringUtil.Str( AV25FEIDDocTipoCFE, 3, 0)+"&FEIDDOcSerie: "+AV26FEIDDOcSerie+"&FEIdDocNro: "+StringUtil.Str( AV27FEIdDocNro, 7, 0));
             AV15FacturaElectronica.gxTpr_Feiddocoriginaltipocfe = AV25FEIDDocTipoCFE;
             AV15FacturaElectronica.gxTpr_Feiddocoriginalserie = AV26FEIDDOcSerie;
             AV15FacturaElectronica.gxTpr_Feiddocoriginalnro = AV27FEIdDocNro;
             AV15FacturaElectronica.gxTv_SdtFacturaElectronica_Feiddocserie_SetNull();
             AV15FacturaElectronica.gxTv_SdtFacturaElectronica_Feiddocnro_SetNull();
             AV15FacturaElectronica.gxTpr_Fecabaptaresumen = 0;
-            AV15FacturaElectronica.gxTpr_Fefacturaenuso = (bool)(System.Convert.ToBoolean(0));
+            AV15FacturaElectronica.gxTpr_Fefacturaenuso = false;
             // MinValue means no date was given, and the emission date loaded from the original is
             // kept.
             if ( ! (DateTime.MinValue==AV29FEIDDocFchEmis) )
@@ -224,7 +224,7 @@ namespace GeneXus.Programs
                {
                   // Only the first message (index 1) is shown. The rollback discards the failed
                   // save.
-                  GX_msglist.addItem("Error: "+((SdtMessages_Message)AV15FacturaElectronica.GetMessages().Item(1)).gxTpr_Description);
+                  GX_msglist.addItem("Error: "+AV15FacturaElectronica.GetMessages().Item(1).gxTpr_Description);
                   context.RollbackDataStores("prcGenerarContraDocumentos");
                }
             }
@@ -252,7 +252,6 @@ namespace GeneXus.Programs
          pr_default.execute(1, new Object[] {n494FECompSolucionado, AV24FECompSolucionado, AV13EmpresaId, AV11FEFechaAlta, AV12FECabId});
          pr_default.close(1);
          // Marks cached FEFactura data as stale so later cached reads see the new flag.
-         dsDefault.SmartCacheProvider.SetUpdated("FEFactura");
          dsDefault.SmartCacheProvider.SetUpdated("FEFactura");
       }
 
@@ -303,7 +302,6 @@ namespace GeneXus.Programs
             }
          );
          /* GeneXus formulas. */
-         Gx_date = DateTimeUtil.Today( context);
          Gx_date = DateTimeUtil.Today( context);
          context.Gx_err = 0;
       }
