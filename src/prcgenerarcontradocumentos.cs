@@ -102,13 +102,9 @@ namespace GeneXus.Programs
             // highest line number. With no rows, AV17REFNroLinRef keeps its prior value.
             while ( (pr_default.getStatus(0) != 101) )
             {
-               A1EmpresaId = P008V2_A1EmpresaId[0];
-               A2FEFechaAlta = P008V2_A2FEFechaAlta[0];
-               A3FECabId = P008V2_A3FECabId[0];
-               A95REFNroLinRef = P008V2_A95REFNroLinRef[0];
-               AV17REFNroLinRef = A95REFNroLinRef;
+               AV17REFNroLinRef = P008V2_A95REFNroLinRef[0];
                /* Exit For each command. Update data (if necessary), close cursors & exit. */
-               if (true) break;
+               break;
             }
             pr_default.close(0);
             AV18FEReferencia = new SdtFacturaElectronica_Referencia(context);
@@ -133,9 +129,8 @@ namespace GeneXus.Programs
             // Today's date, taken in initialize, plus a fresh FECabId form the key of the new
             // document.
             AV15FacturaElectronica.gxTpr_Fefechaalta = Gx_date;
-            GXt_int1 = 0;
-            new prcdamenextfecabid(context ).execute( AV13EmpresaId, Gx_date, A310FEFacturaEsExterna, out  GXt_int1) ;
-            AV15FacturaElectronica.gxTpr_Fecabid = GXt_int1;
+            new prcdamenextfecabid(context ).execute( AV13EmpresaId, Gx_date, A310FEFacturaEsExterna, out  GXt_FECabId) ;
+            AV15FacturaElectronica.gxTpr_Fecabid = GXt_FECabId;
             // The signed XML is cleared so the new document does not carry the original's
             // signature.
             AV15FacturaElectronica.gxTpr_Fecabestadofactura = "PF";
@@ -165,8 +160,8 @@ namespace GeneXus.Programs
             // "UPD" with "INS" and reading it back makes Save insert a new document instead of
             // overwriting the loaded one.
             AV21FEXml = AV15FacturaElectronica.ToXml(false, true, "FacturaElectronica", "cfe.einvoice.example");
-            AV22FEUPDXml = StringUtil.StringReplace( AV21FEXml, "<Mode>UPD</Mode>", "<Mode>INS</Mode>");
-            AV15FacturaElectronica.FromXml(AV22FEUPDXml, "");
+            AV22FEINSXml = StringUtil.StringReplace( AV21FEXml, "<Mode>UPD</Mode>", "<Mode>INS</Mode>");
+            AV15FacturaElectronica.FromXml(AV22FEINSXml, "");
             // This runs after FromXml so the prefix is not lost. For example, "A7" becomes
             // "CD-A7"; an empty or blank id stays as it is.
             if ( ! String.IsNullOrEmpty(StringUtil.RTrim( AV15FacturaElectronica.gxTpr_Fefacturaidunico)) )
@@ -217,7 +212,7 @@ namespace GeneXus.Programs
                   if ( returnInSub )
                   {
                      this.cleanup();
-                     if (true) return;
+                     return;
                   }
                }
                else
@@ -235,7 +230,7 @@ namespace GeneXus.Programs
                if ( returnInSub )
                {
                   this.cleanup();
-                  if (true) return;
+                  return;
                }
             }
          }
@@ -285,12 +280,11 @@ namespace GeneXus.Programs
          P008V2_A2FEFechaAlta = new DateTime[] {DateTime.MinValue} ;
          P008V2_A3FECabId = new long[1] ;
          P008V2_A95REFNroLinRef = new short[1] ;
-         A2FEFechaAlta = DateTime.MinValue;
          AV18FEReferencia = new SdtFacturaElectronica_Referencia(context);
          Gx_date = DateTime.MinValue;
          AV26FEIDDOcSerie = "";
          AV21FEXml = "";
-         AV22FEUPDXml = "";
+         AV22FEINSXml = "";
          // The buffer arrays are bound to cursor 0 in the column order that getResults fills.
          pr_default = new DataStoreProvider(context, new prcgenerarcontradocumentos__default(),
             new Object[][] {
@@ -306,20 +300,16 @@ namespace GeneXus.Programs
          context.Gx_err = 0;
       }
 
-      private short A95REFNroLinRef ;
       private short AV17REFNroLinRef ;
       private short A310FEFacturaEsExterna ;
       private short AV25FEIDDocTipoCFE ;
       private int AV27FEIdDocNro ;
       private long AV13EmpresaId ;
       private long AV12FECabId ;
-      private long A1EmpresaId ;
-      private long A3FECabId ;
-      private long GXt_int1 ;
+      private long GXt_FECabId ;
       private String scmdbuf ;
       private DateTime AV11FEFechaAlta ;
       private DateTime AV29FEIDDocFchEmis ;
-      private DateTime A2FEFechaAlta ;
       private DateTime Gx_date ;
       private bool AV23Procesa ;
       private bool AV24FECompSolucionado ;
@@ -327,7 +317,7 @@ namespace GeneXus.Programs
       private bool n494FECompSolucionado ;
       private bool A494FECompSolucionado ;
       private String AV21FEXml ;
-      private String AV22FEUPDXml ;
+      private String AV22FEINSXml ;
       private String AV28REFRazonRef ;
       private String AV26FEIDDOcSerie ;
       private GeneXus.Data.IGxDataStore dsDefault ;
