@@ -208,7 +208,7 @@ namespace GeneXus.Programs
                   // The new document is committed before the original is flagged. If the flag
                   // update fails, the new document still remains.
                   context.CommitDataStores("prcGenerarContraDocumentos");
-                  S1198 ();
+                  FlagOriginal ();
                   if ( returnInSub )
                   {
                      this.cleanup();
@@ -226,7 +226,7 @@ namespace GeneXus.Programs
             else
             {
                AV24FECompSolucionado = false;
-               S1198 ();
+               FlagOriginal ();
                if ( returnInSub )
                {
                   this.cleanup();
@@ -241,7 +241,7 @@ namespace GeneXus.Programs
       /// Writes AV24FECompSolucionado to the original's row, using the key passed in, not the new
       /// document's key. Cleanup commits this change.
       /// </summary>
-      protected void S1198( )
+      protected void FlagOriginal( )
       {
          /* Using cursor P008V3 */
          pr_default.execute(1, new Object[] {n494FECompSolucionado, AV24FECompSolucionado, AV13EmpresaId, AV11FEFechaAlta, AV12FECabId});
